@@ -298,6 +298,6 @@ namespace UnityEngine {
 		}
 
 		/// <summary>Writes out what a script threw; the frame goes on.</summary>
-		internal static void Report(Exception e) { Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + e.StackTrace?.Split('\n').FirstOrDefault()); }
+		internal static void Report(Exception e) { Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message); }
 	}
 }
