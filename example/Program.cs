@@ -93,7 +93,7 @@ public static class Scenes {
 		boom.explosionPrefab = Prefab("Explosion", "Untagged");
 		boom.boomSoundPrefab = Prefab("BoomSound", "Untagged");
 		boom.boomSoundPrefab.AddComponent<AudioSource>();
-		Body(Obj("Monitor", null, "Monitor", -2, 1, 22.5f), 0.5f);
+		Body(Obj("Monitor", null, "Monitor", -2, 1, 25.5f), 0.5f);
 
 		var obstacle = Obj("Obsticle", null, "obsticle", 5, 1, 12);
 		obstacle.AddComponent<Obsticle>();
