@@ -46,6 +46,13 @@ public class JobTests {
 		Run(0.9f);
 		Host.Axis("Vertical", 0);
 	}
+	/// <summary>Picks up the gun with the Monitor moved onto the centre line, at 0 1 20.</summary>
+	void ArmedBeforeTheMonitor() {
+		Level();
+		Pickup();
+		Find("Monitor").transform.position = new Vector3(0, 1, 20);
+		Run(0.2f);
+	}
 	/// <summary>Turns the view by a touch moving on the right half of the screen.</summary>
 	static void Turn(float dx, float dy = 0) { Touch(800, 400, TouchPhase.Moved, dx, dy); }
 	static GameObject Find(string name) { return GameObject.Find(name); }
@@ -165,10 +172,7 @@ public class JobTests {
 
 	[Fact]
 	public void FiringSendsABulletTowardWhatTheCentreRayHits() {
-		Level();
-		Pickup();
-		Find("Monitor").transform.position = new Vector3(0, 1, 20);
-		Run(0.2f);
+		ArmedBeforeTheMonitor();
 		var spawn = At("bulletSpawn");
 		Space();
 		var gun = Find("Gun");
@@ -243,10 +247,7 @@ public class JobTests {
 
 	[Fact]
 	public void BulletHittingAnythingElseGoesWithoutEffect() {
-		Level();
-		Pickup();
-		Find("Monitor").transform.position = new Vector3(0, 1, 20);
-		Run(0.2f);
+		ArmedBeforeTheMonitor();
 		Space();
 		Run(0.3f);
 		Assert.Null(Find("Bullet(Clone)"));
