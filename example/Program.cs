@@ -89,7 +89,7 @@ public static class Scenes {
 		Sphere(ball, 0.5f);
 		var boom = ball.AddComponent<Explosion>();
 		boom.force = 20;
-		boom.radius = 10;
+		boom.radius = 5;
 		boom.explosionPrefab = Prefab("Explosion", "Untagged");
 		boom.boomSoundPrefab = Prefab("BoomSound", "Untagged");
 		boom.boomSoundPrefab.AddComponent<AudioSource>();

@@ -27,7 +27,7 @@ public class Bullet : MonoBehaviour {
 			col.gameObject.transform.root.GetComponent<Enemy>().kill();
 			// Runs after kill has made the limb rigidbodies non-kinematic, so the impulse actually
 			// moves the ragdoll; swapping the order would push a kinematic body.
-			col.gameObject.rigidbody.AddRelativeForce(transform.forward * 80, ForceMode.Impulse);
+			col.gameObject.rigidbody.AddForce(transform.forward * 80, ForceMode.Impulse);
 			// Turns the effect's up axis to the surface normal so particles spray out of the hit
 			// point.
 			Quaternion parRot = Quaternion.FromToRotation(Vector3.up, col.contacts[0].normal); //rotates the partical

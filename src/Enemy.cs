@@ -161,6 +161,7 @@ public class Enemy : MonoBehaviour {
 	/// Kill this enemy.
 	/// </summary>
 	public void kill(){
+		if(!canFire) return;	//already dead
 		//play sound
 		player.gameObject.SendMessage("PlayAudio", 1);	//send a message to happy face
 		//get all of the rigidbodies on the body

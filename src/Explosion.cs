@@ -54,9 +54,7 @@ public class Explosion : MonoBehaviour {
 			//destroy boom
 			Destroy(boom, 3);
 			
-			// Gathers hits in a fixed 5 unit sphere, while the push uses the radius field; the two
-			// can differ.
-			Collider[] boomContact = Physics.OverlapSphere(transform.position, 5);	//gets all colliders within a 5 meter radius of the boom ball
+			Collider[] boomContact = Physics.OverlapSphere(transform.position, radius);	//gets all colliders within the radius of the boom ball
 			foreach(Collider cols in boomContact){	//iterate through the boom colliders using the cols typecast
 				// Two separate ifs, not else if, so each collider is checked for both tags.
 				if(cols.gameObject.tag == "Monitor"){

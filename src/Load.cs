@@ -35,9 +35,8 @@ public class Load : MonoBehaviour {
 		
 		//mobile input
 		if(Input.touchCount > 0){
-		// Only the first touch is checked, and every frame it stays on the button starts another
-		// load coroutine.
-		if(button.HitTest(Input.GetTouch(0).position))
+		// Only the first touch is checked, and only as it begins on the button.
+		if(Input.GetTouch(0).phase == TouchPhase.Began && button.HitTest(Input.GetTouch(0).position))
 			{
 				StartCoroutine(DisplayLoadScreen(levelToLoad));	//displays the load screen
 			}

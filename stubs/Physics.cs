@@ -24,8 +24,8 @@ namespace UnityEngine {
 		public bool useGravity = true;
 
 		float Scale(ForceMode mode) { return isKinematic ? 0 : mode == ForceMode.Impulse ? 1 : Time.fixedDeltaTime; }
-		/// <summary>Pushes along its own axes.</summary>
-		public void AddRelativeForce(Vector3 force, ForceMode mode) { velocity += transform.rotation * force * Scale(mode); }
+		/// <summary>Pushes along the world axes.</summary>
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += force * Scale(mode); }
 		/// <summary>Pushes away from a point, falling to nothing at the radius.</summary>
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode) {
 			var d = transform.position - explosionPosition;

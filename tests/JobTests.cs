@@ -115,12 +115,15 @@ public class JobTests {
 			if (space) Space();
 			else Touch(500, 140, TouchPhase.Began);
 			Assert.True(text.activeSelf);
-			Host.Frame(1 / 60f);
+			if (space) Host.Frame(1 / 60f);
+			else Touch(500, 140, TouchPhase.Stationary);
 			Assert.Equal("Loading 25%", text.guiText.text);
 			Assert.Equal("menu", Application.loadedLevelName);
 			Run(0.1f);
 			Assert.Equal("level2", Application.loadedLevelName);
 		}
+		// A finger held on the button loads the level once.
+		Assert.Equal(2, Count("Level loaded: level2"));
 	}
 
 	[Fact]
