@@ -54,9 +54,9 @@ public class LoadLevel : MonoBehaviour {
 	/// </summary>
 	public string levelToLoad;
 	/// <summary>
-	/// some for loop integer thing.
+	/// The index of the next spawn position.
 	/// </summary>
-	private int i;
+	private int spawnIndex;
 	/// <summary>
 	/// if to show an ad.
 	/// </summary>
@@ -88,10 +88,10 @@ public class LoadLevel : MonoBehaviour {
 		//check if it should spawn yet and it should spawn and the time is appropriate
 		if(enemiesToKill > 0 && Time.time > spawnEnemyTime && GameObject.FindGameObjectsWithTag("Respawn").Length < 3){
 			//check if the it has reached the end of the array
-			if(i >= spawnPos.Length){
+			if(spawnIndex >= spawnPos.Length){
 				// Spawn positions are reused in a cycle; with 3 positions the fourth enemy goes at
 				// index 0.
-				i = 0; //wrap back to the first spawn position
+				spawnIndex = 0; //wrap back to the first spawn position
 			}
 			// enemiesToKill counts enemies still to spawn, not ones still alive.
 			enemiesToKill--;	//take one of the enemies left to spawn
@@ -99,8 +99,8 @@ public class LoadLevel : MonoBehaviour {
 			// objects exist.
 			spawnEnemyTime = Time.time + 3;	//how long the time to spawn should be
 			//spawn the enemy
-			Instantiate(enemyPrefab, spawnPos[i], Quaternion.identity);	//spawn the new enemy
-			i++;	//for the loop (for arrays)
+			Instantiate(enemyPrefab, spawnPos[spawnIndex], Quaternion.identity);	//spawn the new enemy
+			spawnIndex++;	//for the loop (for arrays)
 		}
 		//ads for the next level
 		//show the next ad
@@ -134,12 +134,12 @@ public class LoadLevel : MonoBehaviour {
 		showAd = true;	//show the ad
 		// Player death calls this too, so a death and a cleared level can each start the ad and
 		// button.
-		StartCoroutine(Example());	//call a coroutine...na hmmm awh if u must..."coroutine"
+		StartCoroutine(ShowAdAndButton());	//call a coroutine...na hmmm awh if u must..."coroutine"
 	}
 	/// <summary>
-	/// Example the coroutine.
+	/// Waits a second, then shows the ad and the level done button.
 	/// </summary>
-	IEnumerator Example(){
+	IEnumerator ShowAdAndButton(){
 		// Waits one second, scaled by timeScale, so in slow motion the real wait is longer.
 		yield return new WaitForSeconds(1);	//for one second
 		//show the ad that should be already loaded from game over funciton itself

@@ -21,7 +21,7 @@ public class Obsticle : MonoBehaviour {
 		transform.Translate(xVelocity * Time.deltaTime, 0, 0);
 	}
 
-	void OnTriggerEnter(Collider collision){
+	void OnTriggerEnter(Collider collider){
 		Debug.Log("Hello");
 	}
 }
