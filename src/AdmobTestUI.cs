@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Runs in the editor too, so the button draws without play mode.
-/// </summary>
+// Runs in the editor too, so the button draws without play mode.
 [ExecuteInEditMode]
 /// <summary>
 /// The AdmobTestUI script is obselete.

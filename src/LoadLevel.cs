@@ -180,8 +180,7 @@ public class LoadLevel : MonoBehaviour {
 				//next level or restart
 				if(resetLevel){
 					// Restart reloads the current scene by name, resetting all level state.
-					string name = Application.loadedLevelName;	//get the current level name
-					Application.LoadLevel(name);	//load the level  
+					Application.LoadLevel(Application.loadedLevelName);	//load the current level
 				}else{
 					Application.LoadLevel(levelToLoad);	//load the level
 				}

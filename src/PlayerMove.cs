@@ -105,7 +105,7 @@ public class PlayerMove : MonoBehaviour {
 				roll = 70;	//make it at the max angle
 			}
 			// Shrinks the controller 2 units per second down to 0 to sink the view.
-			controler.height = controler.height -= 2 * Time.deltaTime; //lower the player down
+			controler.height -= 2 * Time.deltaTime; //lower the player down
 			if(controler.height <= 0){	//check to see if the player is to low and fix it
 				controler.height = 0;	//set the high to 0
 			}
