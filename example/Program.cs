@@ -18,7 +18,6 @@ public static class Scenes {
 		while ((line = Console.ReadLine()) != null) {
 			var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			float[] n = w.Skip(w.Length > 0 && w[0] == "axis" ? 2 : 1).Select(s => float.TryParse(s, out var f) ? f : float.NaN).ToArray();
-			TouchPhase phase = 0;
 			if (w.Length == 2 && w[0] == "wait" && n[0] >= 0) {
 				for (int i = 0; i < n[0] * 60; i++) Host.Frame(1 / 60f);
 			} else if (line == "key Space") {
@@ -26,7 +25,7 @@ public static class Scenes {
 				Host.Frame(1 / 60f);
 			} else if (w.Length == 3 && w[0] == "axis" && !float.IsNaN(n[0])) {
 				Host.Axis(w[1], n[0]);
-			} else if ((w.Length == 4 || w.Length == 6) && w[0] == "touch" && Enum.TryParse(w[3], out phase) && !n.Take(2).Concat(n.Skip(3)).Any(float.IsNaN)) {
+			} else if ((w.Length == 4 || w.Length == 6) && w[0] == "touch" && Enum.TryParse(w[3], out TouchPhase phase) && !n.Take(2).Concat(n.Skip(3)).Any(float.IsNaN)) {
 				Host.Finger(new Vector2(n[0], n[1]), phase, w.Length == 6 ? new Vector2(n[3], n[4]) : new Vector2());
 				Host.Frame(1 / 60f);
 			} else if (w.Length == 3 && (w[0] == "mouse" || w[0] == "click") && !n.Any(float.IsNaN)) {

@@ -242,7 +242,7 @@ namespace UnityEngine {
 	/// </summary>
 	public class Transform : Component {
 		internal List<Transform> kids = new List<Transform>();
-		Transform up_;
+		Transform parentTransform;
 		/// <summary>The position relative to the parent.</summary>
 		public Vector3 localPosition;
 		/// <summary>The rotation relative to the parent.</summary>
@@ -250,13 +250,13 @@ namespace UnityEngine {
 
 		/// <summary>The position in the world.</summary>
 		public Vector3 position {
-			get { return up_ == null ? localPosition : up_.position + up_.rotation * localPosition; }
-			set { localPosition = up_ == null ? value : Quaternion.Inverse(up_.rotation) * (value - up_.position); }
+			get { return parentTransform == null ? localPosition : parentTransform.position + parentTransform.rotation * localPosition; }
+			set { localPosition = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * (value - parentTransform.position); }
 		}
 		/// <summary>The rotation in the world.</summary>
 		public Quaternion rotation {
-			get { return up_ == null ? localRotation : up_.rotation * localRotation; }
-			set { localRotation = up_ == null ? value : Quaternion.Inverse(up_.rotation) * value; }
+			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
+			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 		/// <summary>The rotation in the world as Euler angles in degrees.</summary>
 		public Vector3 eulerAngles {
@@ -270,7 +270,7 @@ namespace UnityEngine {
 
 		/// <summary>The parent; setting it keeps the world pose, null detaches.</summary>
 		public Transform parent {
-			get { return up_; }
+			get { return parentTransform; }
 			set {
 				var p = position;
 				var r = rotation;
@@ -281,13 +281,13 @@ namespace UnityEngine {
 		}
 		/// <summary>Hangs this under p, keeping the local pose.</summary>
 		internal void Attach(Transform p) {
-			up_?.kids.Remove(this);
-			up_ = p;
+			parentTransform?.kids.Remove(this);
+			parentTransform = p;
 			p?.kids.Add(this);
 		}
 
 		/// <summary>The topmost transform above this one.</summary>
-		public Transform root { get { return up_ == null ? this : up_.root; } }
+		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
 		/// <summary>Finds a child by a path of child names, inactive children too.</summary>
 		public Transform Find(string name) {

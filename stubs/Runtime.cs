@@ -245,7 +245,7 @@ namespace UnityEngine {
 		/// <summary>Moves the mouse there, clicking in the next frame if click is set.</summary>
 		public static void Mouse(Vector3 position, bool click) {
 			Input.mousePosition = position;
-			Input.click = click ? position : (Vector3?)null;
+			Input.click = click ? position : null;
 		}
 
 		/// <summary>Runs one frame of that many real seconds.</summary>

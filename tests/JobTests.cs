@@ -8,8 +8,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, then the rules they rest on, all played through the
-/// example host's scenes and frames.
+/// One test for each thing the game does, then the rules they rest on, all played through
+/// the example host's scenes and frames.
 /// </summary>
 public class JobTests {
 	StringWriter said = new StringWriter();
@@ -65,14 +65,14 @@ public class JobTests {
 		var levels = new[] { "level2", "level4", "level3", "Level5" };
 		for (int i = 0; i < 4; i++) {
 			Start("menu");
-			Click(1024 * (0.1f + 0.2f * i) + 64, 300);
+			Click(Screen.width * (0.1f + 0.2f * i) + 64, 300);
 			Assert.Equal("menu", Application.loadedLevelName);
 			var text = Find("level select").guiText;
 			if (i == 0) Touch(500, 510, TouchPhase.Began);
 			else Host.Mouse(new Vector3(500, 510, 0), false);
 			Host.Frame(1 / 60f);
 			Assert.False(text.enabled);
-			Click(1024 * (0.1f + 0.2f * i) + 64, 300);
+			Click(Screen.width * (0.1f + 0.2f * i) + 64, 300);
 			Assert.Equal(levels[i], Application.loadedLevelName);
 		}
 	}
